@@ -40,6 +40,7 @@ public class FBManager : MonoBehaviour {
         if (FB.IsInitialized )
         {
             FB.ActivateApp();
+            IsLogIn();
         }
     }
 
@@ -92,11 +93,11 @@ public class FBManager : MonoBehaviour {
 
     public void ShareLink(int score) {
 
-        // The score is appended with no separator, so 42 gives "Beat my score42".
+        // The score follows a space, so 42 gives "Beat my score 42".
         FB.ShareLink(
             new Uri("https://play.google.com/store/apps/details?id=com.drarito.taptapswitchcolor"),  
             "Tap-Tap Switch Color", 
-            "Beat my score" + score.ToString(), 
+            "Beat my score " + score.ToString(), 
             null, 
             ShareCallback
             );

@@ -46,7 +46,7 @@ public class ObstacleManager : MonoBehaviour {
 				CreateSelectedObstacle (HardObstacle);
 				break;
             case LevelManager.OBJECTMODES.VERYHARD:
-                CreateSelectedObstacle(veryEasyObstacle);
+                CreateSelectedObstacle(veryHardObStacle);
                 break;
 			default:
 				break;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using UnityEngine.Audio;
 using UnityEngine.Advertisements;
-using UnityEngine.Networking;
 
 /// <summary>
 /// First scene: starts ads, applies saved volumes and hands over to the menu.

@@ -1,6 +1,5 @@
 using System;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.Multiplayer;
 using GooglePlayGames.Native.PInvoke;
 
 namespace GooglePlayGames
