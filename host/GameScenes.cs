@@ -67,6 +67,7 @@ public static class GameScenes
         var s = Add<Slider>(name, parent);
         s.minValue = min;
         s.maxValue = max;
+        s.value = min;
         return s;
     }
 
