@@ -25,9 +25,11 @@ public static class GameScenes
         Engine.AddScene("GameOverScene", BuildGameOver);
         Engine.AddScene("SettingScene", BuildSettings);
         Engine.AddScene("StoreScene", BuildStore);
-        foreach (string name in SkinNames().Take(SkinCount - 1)) Engine.AddResource("Prefabs/PlayerSkin/SKIN" + name, Skin("SKIN" + name));
-        Engine.AddResource("Prefabs/PlayerSkin/DefaultSkin", Skin("DefaultSkin"));
+        foreach (string key in SkinNames().Select(SkinKey)) Engine.AddResource("Prefabs/PlayerSkin/" + key, Skin(key));
     }
+
+    /// <summary>A store name's prefab key, as StoreManager saves it and PlayerMovement loads it.</summary>
+    static string SkinKey(string name) { return name == "Default" ? "DefaultSkin" : "SKIN" + name; }
 
     /// <summary>The store's names; index 43 is the free default skin.</summary>
     public static IEnumerable<string> SkinNames()
@@ -270,7 +272,7 @@ public static class GameScenes
         Shape("Hand", 0, -1.5f, null, "Hand", new Color(1, 0.8f, 0.6f), 0.3f);
 
         var skins = Add<SkinManager>("SkinManager");
-        skins.skinList = SkinNames().Select(n => (GameObject)Resources.LoadAsync("Prefabs/PlayerSkin/" + (n == "Default" ? "DefaultSkin" : "SKIN" + n), typeof(GameObject)).asset).ToArray();
+        skins.skinList = SkinNames().Select(n => (GameObject)Resources.LoadAsync("Prefabs/PlayerSkin/" + SkinKey(n), typeof(GameObject)).asset).ToArray();
         skins.unlockSound = Add<AudioSource>("UnlockSound");
         skins.ChangeSkindSound = Add<AudioSource>("ChangeSkinSound");
 

@@ -70,7 +70,7 @@ public static class Program
         ParameterInfo[] parameters = method.GetParameters();
         object[] args = parameters.Length == 0 ? new object[0] : new[] { Convert(arg, parameters[0].ParameterType) };
         try { method.Invoke(component, args); }
-        catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); Console.Error.WriteLine("[Exception] " + e.InnerException); }
+        catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
     }
 
     static object Convert(string arg, Type type)
