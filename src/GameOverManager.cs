@@ -99,7 +99,7 @@ public class GameOverManager : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void Update()
     {
 
         // Back key returns to the menu and removes the banner first so it does not stay on the
@@ -187,7 +187,7 @@ public class GameOverManager : MonoBehaviour
         ShowOptions options = new ShowOptions();
         options.resultCallback = HandleShowResult;
 
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             Advertisement.Show("rewardedVideo", options);
         }

@@ -48,17 +48,6 @@ public class PlayerStore : MonoBehaviour {
     }
     public void SetSkin(string skinName)
     {
-        // Only the first child is removed, so the preview expects at most one skin child at a
-        // time.
-        if (transform.childCount > 0)
-        {
-            Transform temp = transform.GetChild(0);
-            // Detaching first makes childCount drop at once, because Destroy only takes effect at
-            // the end of the frame.
-            temp.parent = null;
-            Destroy(temp.gameObject);
-        }
-
         StartCoroutine(SyncSelectedSkin(skinName));
     }
     IEnumerator SyncSelectedSkin(string skinName)
@@ -67,6 +56,17 @@ public class PlayerStore : MonoBehaviour {
         while (!reqSkin.isDone)
         {
             yield return null;
+        }
+
+        // The previous skin is removed only once the new one has loaded, so loads that overlap
+        // still leave a single skin child under the preview.
+        if (transform.childCount > 0)
+        {
+            Transform temp = transform.GetChild(0);
+            // Detaching first makes childCount drop at once, because Destroy only takes effect at
+            // the end of the frame.
+            temp.parent = null;
+            Destroy(temp.gameObject);
         }
 
         GameObject playerSkin = (GameObject)Instantiate(reqSkin.asset as GameObject);

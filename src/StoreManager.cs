@@ -89,6 +89,7 @@ public class StoreManager : MonoBehaviour {
         if (priceUnlock <= totalDiamond) {
             totalDiamond -= priceUnlock;
             lockSliderGameObject.SetActive(false);
+            diamondText.text = totalDiamond.ToString();
             PlayerPrefs.SetInt("Diamond", totalDiamond);
             PlayerPrefs.SetInt("IsBoughtJF", 1);
             PlayerPrefs.Save();

@@ -19,7 +19,7 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 
-        public static bool IsReady() { return isInitialized; }
+        public static bool IsReady(string placementId = null) { return isInitialized; }
 
         public static void Show(string placementId, ShowOptions showOptions = null)
         {
