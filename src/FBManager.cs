@@ -83,7 +83,6 @@ public class FBManager : MonoBehaviour {
                 PlayerPrefs.DeleteKey("FBLOG");
                 PlayerPrefs.DeleteKey("FBNAME");
                 PlayerPrefs.Save();
-                fbname = "Anonymous";
                 
                 isDone = true;
             }

@@ -66,8 +66,8 @@ public class ParticleManager : MonoBehaviour {
 		EffectParticl.gameObject.SetActive (true);
 
 		EffectParticl.transform.position = new Vector3 (
-			effecPosition.transform.position.x, 
-			effecPosition.transform.position.y, 
+			effecPosition.position.x, 
+			effecPosition.position.y, 
 			0
 		);
 		// Pause followed by Play resumes a running effect rather than restarting it.

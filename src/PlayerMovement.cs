@@ -40,7 +40,7 @@ public class PlayerMovement : MonoBehaviour {
         while (!reqSkin.isDone) {
             yield return null;
         }
-        GameObject playerSkin = (GameObject)Instantiate(reqSkin.asset as GameObject);
+        GameObject playerSkin = Instantiate(reqSkin.asset as GameObject);
         playerSkin.transform.position = new Vector3(0, -2.0f, 0);
         rb = playerSkin.GetComponent<Rigidbody2D>();
 

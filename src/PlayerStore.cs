@@ -23,7 +23,7 @@ public class PlayerStore : MonoBehaviour {
         {
             yield return null;
         }
-        GameObject playerSkin = (GameObject)Instantiate(reqSkin.asset as GameObject);
+        GameObject playerSkin = Instantiate(reqSkin.asset as GameObject);
         playerSkin.transform.parent = this.transform;
         playerSkin.transform.localPosition = new Vector3(0, 0, 0);
         rb = playerSkin.GetComponent<Rigidbody2D>();
@@ -69,7 +69,7 @@ public class PlayerStore : MonoBehaviour {
             Destroy(temp.gameObject);
         }
 
-        GameObject playerSkin = (GameObject)Instantiate(reqSkin.asset as GameObject);
+        GameObject playerSkin = Instantiate(reqSkin.asset as GameObject);
         playerSkin.transform.parent = this.transform;
         playerSkin.transform.localPosition = Vector3.zero;
         pSkin = playerSkin.GetComponent<PlayerSkin>();

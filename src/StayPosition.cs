@@ -17,7 +17,7 @@ public class StayPosition : MonoBehaviour {
 		}
 
 		if (transform.position.y <= desPos.position.y) {
-			Destroy (gameObject.gameObject);
+			Destroy (gameObject);
 		}
 	}
 }

@@ -98,7 +98,7 @@ public class StoreManager : MonoBehaviour {
     public void AdjustPlayerJumpforce(float jumpforce) {
         // The value is rounded to two decimals before being shown and applied, e.g. 6.4871 becomes
         // 6.49.
-        playerJumpforce = (float)Math.Round((double)jumpforce, 2);
+        playerJumpforce = (float)Math.Round(jumpforce, 2);
         playerStore.SetJumpforce(playerJumpforce);
         jumpforceText.text = playerJumpforce.ToString();
     }
