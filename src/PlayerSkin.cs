@@ -17,13 +17,13 @@ public class PlayerSkin : MonoBehaviour {
 
     PlayerMovement thePlayerMovement;
     Rigidbody2D rb;
-    ScoreManager theScoremanager;
+    ScoreManager theScoreManager;
 
     [SerializeField] float jumpforce = 5.5f;
 
     void Awake()
     {
-        theScoremanager = FindObjectOfType<ScoreManager>();
+        theScoreManager = FindObjectOfType<ScoreManager>();
 
     }
     void Start () {
@@ -55,7 +55,7 @@ public class PlayerSkin : MonoBehaviour {
 
         if(col.tag == "Score")
         {
-            theScoremanager.UpdateScore(1,col.transform.position);
+            theScoreManager.UpdateScore(1,col.transform.position);
             col.gameObject.SetActive(false);
             return;
         }
