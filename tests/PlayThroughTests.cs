@@ -6,8 +6,8 @@ using UnityEngine.Advertisements;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job, each played from scene 0 through the host's scenes.</summary>
-public class JobTests : GameTest
+/// <summary>One test a feature of the game, each played from scene 0 through the host's scenes.</summary>
+public class PlayThroughTests : GameTest
 {
     [Fact]
     public void Launch_StartsServicesAppliesVolumesAndShowsTheMenu()
